@@ -1,0 +1,111 @@
+using AutoMapper;
+using DAL.OnlineRecruitment;
+using DAL.OnlineRecruitment.Entities;
+using DAL.OnlineRecruitment.UnitOfWork;
+using Models.OnlineRecruitment;
+using Models.OnlineRecruitment.Resource;
+using SharedKernel.OnlineRecruitment;
+
+
+
+namespace BLL.OnlineRecruitment.AppService;
+
+public class RecruitEmployeeContactAppService : IAppService.IRecruitEmployeeContactAppService, ILogData
+{
+    public LogData LogData { get; set; }
+
+    private readonly IUnitOfWork _unitOfWork;
+    private readonly IMapper _mapper;
+
+    public List<RecruitEmployeeContactDto> GetAll(int employeeCode)
+    {
+        var result = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetAllQueryable()
+            .Where(p => p.RecruitEmployeeCode == employeeCode)
+            .Select(p => new RecruitEmployeeContactDto
+            {
+                RecruitEmployeeContactCode = p.RecruitEmployeeContactCode,
+                RecruitEmployeeCode = p.RecruitEmployeeCode,
+                ContactTypeName = ApplicationContext.AppConfiguration.CurrentLanguage == LanguageNames.Arabic
+                    ? p.ContactTypeCodeNavigation.Arabic_Name : p.ContactTypeCodeNavigation.Name,
+                ContactValue = p.ContactValue,
+                IsDefault = p.IsDefault,
+                ContactTypeCode = p.ContactTypeCode,
+
+            })
+            .ToList();
+
+        return result;
+    }
+
+    public RecruitEmployeeContactDto GetById(int id)
+    {
+        var recruitContact = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetById(id);
+        var mapped = _mapper.Map<RecruitEmployeeContactDto>(recruitContact);
+
+        return mapped;
+    }
+
+    public OperationResult Save(RecruitEmployeeContactDto entityModel)
+    {
+        _unitOfWork.LogData = LogData;
+        var isDefaultDuplicated = IsDefaultDuplicated(entityModel);
+        string msg = "";
+        bool isOkChange = false;
+        var entity = _mapper.Map<RecRecruitEmployeeContact>(entityModel);
+
+        if (isDefaultDuplicated && entityModel.IsDefault == true)
+        {
+            var itemToChange = GetIsDefaultItem(entityModel.RecruitEmployeeCode);
+            itemToChange.IsDefault = false;
+            var entityToChange = _mapper.Map<RecRecruitEmployeeContact>(itemToChange);
+            _unitOfWork.Repository<RecRecruitEmployeeContact>().Edit(entityToChange.RecruitEmployeeContactCode, entityToChange);
+            isOkChange = true;
+
+        }
+
+        if (entityModel.RecruitEmployeeContactCode.HasValue)
+        {
+            _unitOfWork.Repository<RecRecruitEmployeeContact>().Edit(entity.RecruitEmployeeContactCode, entity);
+        }
+        else
+        {
+            _unitOfWork.Repository<RecRecruitEmployeeContact>().Add(entity);
+        }
+        _unitOfWork.Commit();
+        entityModel.RecruitEmployeeContactCode = entity.RecruitEmployeeContactCode;
+        if (isOkChange)
+        {
+            msg = RecruitmentRes.SaveSuccessWithIsDefaultChange;
+        }
+
+        return new OperationResult
+        {
+            Success = true,
+            Message = msg,
+        };
+    }
+
+    private bool IsDefaultDuplicated(RecruitEmployeeContactDto entityModel)
+    {
+        var entity = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetAllQueryable()
+            .Any(p => p.RecruitEmployeeCode == entityModel.RecruitEmployeeCode && p.IsDefault);
+
+        return entity;
+    }
+
+    private RecruitEmployeeContactDto GetIsDefaultItem(int recruitEmployeeCode)
+    {
+        var entity = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetAllQueryable()
+
+            .Where(p => p.RecruitEmployeeCode == recruitEmployeeCode && p.IsDefault).FirstOrDefault();
+        return _mapper.Map<RecruitEmployeeContactDto>(entity);
+    }
+
+    public int Delete(int id)
+    {
+        _unitOfWork.LogData = LogData;
+        var entity = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetById(id);
+        _unitOfWork.Repository<RecRecruitEmployeeContact>().Remove(entity);
+        return _unitOfWork.Commit();
+    }
+}
