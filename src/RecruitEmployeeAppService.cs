@@ -19,6 +19,12 @@ namespace BLL.OnlineRecruitment.AppService
         private readonly IUnitOfWork _unitOfWork;
         private readonly IMapper _mapper;
 
+        public RecruitEmployeeAppService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork)
+        {
+            _unitOfWork = unitOfWork;
+            _mapper = mapper;
+        }
+
         public RecruitEmployeeDto GetRecruitEmployeeByForeignerUser(int foreignerUseCode)
         {
             var employee = _unitOfWork.Repository<RecRecruitEmployee>()
@@ -66,6 +72,8 @@ namespace BLL.OnlineRecruitment.AppService
                 }
                 if (model.IdentityCardPath != null && model.IdentityCardFile != null)
                 {
+                    _unitOfWork.Commit();
+                    model.RecruitEmployeeCode = employeeEntity.RecruitEmployeeCode;
                     SaveIdentityCard(model);
                 }
 
@@ -90,7 +98,7 @@ namespace BLL.OnlineRecruitment.AppService
 
         private void ValidatePersonalData(RecruitEmployeeDto model)
         {
-            var configParameters = new List<string>() { "IsIdentityNumberRequired", "ShowIdentityNumber", "IsGenderRequired", "ShowGender", "IsMaritalStatusRequired", "ShowMaritalStatus", "REDisplayMilitaryStatus" };
+            var configParameters = new List<string>() { "IsIdentityNumberRequired", "ShowIdentityNumber", "IsGenderRequired", "ShowGender", "IsMaritalStatusRequired", "ShowMaritalStatus", "REDisplayMilitaryStatus", "Rec_DisplayBirthDate" };
 
             var parameters = _unitOfWork.CommonRepository.GetConfigParameterByIdz(configParameters);
 

@@ -19,6 +19,12 @@ public class RecruitEmployeeCertificateAppService : IAppService.IRecruitEmployee
     private readonly IUnitOfWork _unitOfWork;
     private readonly IMapper _mapper;
 
+    public RecruitEmployeeCertificateAppService(IUnitOfWork unitOfWork, IMapper mapper)
+    {
+        _unitOfWork = unitOfWork;
+        _mapper = mapper;
+    }
+
     public List<RecruitEmployeeCertificateDto> GetAll(int employeeCode)
     {
         var result = _unitOfWork.Repository<RecRecruitEmployeeCertificate>().GetAllQueryable()

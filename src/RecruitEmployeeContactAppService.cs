@@ -17,6 +17,12 @@ public class RecruitEmployeeContactAppService : IAppService.IRecruitEmployeeCont
     private readonly IUnitOfWork _unitOfWork;
     private readonly IMapper _mapper;
 
+    public RecruitEmployeeContactAppService(IUnitOfWork unitOfWork, IMapper mapper)
+    {
+        _unitOfWork = unitOfWork;
+        _mapper = mapper;
+    }
+
     public List<RecruitEmployeeContactDto> GetAll(int employeeCode)
     {
         var result = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetAllQueryable()
@@ -25,7 +31,7 @@ public class RecruitEmployeeContactAppService : IAppService.IRecruitEmployeeCont
             {
                 RecruitEmployeeContactCode = p.RecruitEmployeeContactCode,
                 RecruitEmployeeCode = p.RecruitEmployeeCode,
-                ContactTypeName = ApplicationContext.AppConfiguration.CurrentLanguage == LanguageNames.Arabic
+                ContactTypeName = ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.arabic
                     ? p.ContactTypeCodeNavigation.Arabic_Name : p.ContactTypeCodeNavigation.Name,
                 ContactValue = p.ContactValue,
                 IsDefault = p.IsDefault,

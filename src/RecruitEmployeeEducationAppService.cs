@@ -16,6 +16,12 @@ public class RecruitEmployeeEducationAppService : IAppService.IRecruitEmployeeEd
     private readonly IUnitOfWork _unitOfWork;
     private readonly IMapper _mapper;
 
+    public RecruitEmployeeEducationAppService(IUnitOfWork unitOfWork, IMapper mapper)
+    {
+        _unitOfWork = unitOfWork;
+        _mapper = mapper;
+    }
+
     public List<RecruitEmployeeEducationDto> GetAll(int employeeCode)
     {
         var result = _unitOfWork.Repository<RecRecruitEmployeeEducation>().GetAllQueryable()
@@ -25,11 +31,11 @@ public class RecruitEmployeeEducationAppService : IAppService.IRecruitEmployeeEd
                 RecruitEmployeeEducationCode = p.RecruitEmployeeEducationCode,
                 RecruitEmployeeCode = p.RecruitEmployeeCode,
                 FacultyName = p.FacultyName,
-                EducationStatusName = ApplicationContext.AppConfiguration.CurrentLanguage == LanguageNames.Arabic
+                EducationStatusName = ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.arabic
                     ? p.EducationStatusCodeNavigation.Arabic_Name : p.EducationStatusCodeNavigation.Name,
-                CountryName = ApplicationContext.AppConfiguration.CurrentLanguage == LanguageNames.Arabic
+                CountryName = ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.arabic
                     ? p.CountryCodeNavigation.Arabic_Name : p.CountryCodeNavigation.Name,
-                GradeName = ApplicationContext.AppConfiguration.CurrentLanguage == LanguageNames.Arabic
+                GradeName = ApplicationContext.AppConfiguration.CurrentLanguage == SharedKernel.Global.Languages.arabic
                     ? p.GradeCodeNavigation.Arabic_Name : p.GradeCodeNavigation.Name,
                 GraduationDate = p.GraduationDate,
                 Description = p.Description,

@@ -13,6 +13,12 @@ namespace BLL.OnlineRecruitment.AppService
         private readonly IUnitOfWork _unitOfWork;
         private readonly IMapper _mapper;
 
+        public RecruitEmployeeExperianceAppService(IUnitOfWork unitOfWork, IMapper mapper)
+        {
+            _unitOfWork = unitOfWork;
+            _mapper = mapper;
+        }
+
         public LogData LogData { get; set; }
 
         public List<RecruitEmployeeExperianceDto> GetAll(int employeeCode)

@@ -10,6 +10,12 @@ namespace BLL.OnlineRecruitment.AppService
     {
         private readonly IUnitOfWork _unitOfWork;
         private readonly IMapper _mapper;
+
+        public RecruitEmployeeReferenceAppService(IUnitOfWork unitOfWork, IMapper mapper)
+        {
+            _unitOfWork = unitOfWork;
+            _mapper = mapper;
+        }
         public LogData LogData { get; set; }
 
         public List<RecruitEmployeeReferenceDto> GetAll(int employeeCode)

@@ -11,6 +11,12 @@ namespace BLL.OnlineRecruitment.AppService
     {
         private readonly IUnitOfWork _unitOfWork;
         private readonly IMapper _mapper;
+
+        public RecruitEmployeeSkillAppService(IUnitOfWork unitOfWork, IMapper mapper)
+        {
+            _unitOfWork = unitOfWork;
+            _mapper = mapper;
+        }
         public LogData LogData { get; set; }
 
         public List<RecruitEmployeeSkillDto> GetAll(int employeeCode)

@@ -5,7 +5,6 @@ using DAL.OnlineRecruitment.ApplicationContext;
 using DAL.OnlineRecruitment.UnitOfWork;
 using Models.OnlineRecruitment;
 using DALTATO.Exceptions;
-using DALTATO.ExtensionMethods;
 using System.IO;
 
 namespace BLL.OnlineRecruitment.AppService
@@ -14,6 +13,12 @@ namespace BLL.OnlineRecruitment.AppService
     {
         private readonly IUnitOfWork _unitOfWork;
         private readonly IMapper _mapper;
+
+        public RecruitEmployeeTrainingAppService(IUnitOfWork unitOfWork, IMapper mapper)
+        {
+            _unitOfWork = unitOfWork;
+            _mapper = mapper;
+        }
         public LogData LogData { get; set; }
 
         public List<RecruitEmployeeTrainingDto> GetAll(int employeeCode)

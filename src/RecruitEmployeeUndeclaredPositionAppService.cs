@@ -12,6 +12,12 @@ namespace BLL.OnlineRecruitment.AppService
     {
         private readonly IUnitOfWork _unitOfWork;
         private readonly IMapper _mapper;
+
+        public RecruitEmployeeUndeclaredPositionAppService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork)
+        {
+            _unitOfWork = unitOfWork;
+            _mapper = mapper;
+        }
         public LogData LogData { get; set; }
 
         public RecruitEmployeeUndeclaredPositionDto GetById(int id)

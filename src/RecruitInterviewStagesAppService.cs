@@ -14,6 +14,12 @@ namespace BLL.OnlineRecruitment.AppService
     {
         private readonly IUnitOfWork _unitOfWork;
         private readonly IMapper _mapper;
+
+        public RecruitInterviewStagesAppService(IUnitOfWork unitOfWork, IMapper mapper)
+        {
+            _unitOfWork = unitOfWork;
+            _mapper = mapper;
+        }
         public LogData LogData { get; set; }
 
         public List<JobApplyingStagesDto> GetJobApplyingStages(int recruitJobCode, int foreignerUserCode)

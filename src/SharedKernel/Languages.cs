@@ -1,0 +1,7 @@
+namespace SharedKernel.Global;
+
+public enum Languages
+{
+    english,
+    arabic
+}
