@@ -78,7 +78,7 @@ public class RecRecruitEmployeeEducation
     public string FacultyName { get; set; }
     public int EducationStatusCode { get; set; }
     public int CountryCode { get; set; }
-    public int GradeCode { get; set; }
+    public int? GradeCode { get; set; }
     public DateTime? GraduationDate { get; set; }
     public string Description { get; set; }
     public bool TillNow { get; set; }

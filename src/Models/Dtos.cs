@@ -63,7 +63,7 @@ public class RecruitEmployeeEducationDto
     public string EducationStatusName { get; set; }
     public int CountryCode { get; set; }
     public string CountryName { get; set; }
-    public int GradeCode { get; set; }
+    public int? GradeCode { get; set; }
     public string GradeName { get; set; }
     public DateTime? GraduationDate { get; set; }
     public string Description { get; set; }
