@@ -56,10 +56,9 @@ public abstract class TestBase
 
     protected static RecRecruitEmployee NewApplicant()
     {
-        var employee = new RecRecruitEmployee();
         var user = new ForeignerUser { Name = "Omar Nabil", Arabic_Name = "عمر نبيل" };
         Seed(user);
-        employee.ForeignerUserCode = user.ForeignerUserCode;
+        var employee = new RecRecruitEmployee { ForeignerUserCode = user.ForeignerUserCode };
         Seed(employee);
         return employee;
     }
