@@ -94,7 +94,7 @@ public class RecruitEmployeeContactAppService : IAppService.IRecruitEmployeeCont
     private bool IsDefaultDuplicated(RecruitEmployeeContactDto entityModel)
     {
         var entity = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetAllQueryable()
-            .Any(p => p.RecruitEmployeeCode == entityModel.RecruitEmployeeCode && p.IsDefault);
+            .Any(p => p.RecruitEmployeeCode == entityModel.RecruitEmployeeCode && p.IsDefault && p.RecruitEmployeeContactCode != entityModel.RecruitEmployeeContactCode);
 
         return entity;
     }

@@ -34,7 +34,7 @@ namespace BLL.OnlineRecruitment.AppService
 
             int maxAllowed = int.Parse(_unitOfWork.CommonRepository.GetConfigParameter("ResMaximumNumberOfJobsAllowedToApplyFor"));
 
-            if (GetTotalApplicationsByForeigner(ConnectionManager.ActionBy) >= maxAllowed)
+            if (!model.RecruitEmployeeUndeclaredPositionCode.HasValue && GetTotalApplicationsByForeigner(ConnectionManager.ActionBy) >= maxAllowed)
             {
                 throw new CustomException(string.Format(Models.OnlineRecruitment.Resource.RecruitmentRes.YouCannotApplyForMoreThanJobsMsg, maxAllowed));
             }
@@ -78,8 +78,7 @@ namespace BLL.OnlineRecruitment.AppService
         {
             var entity = _unitOfWork.Repository<Entities.RecRecruitEmployeeUndeclaredPosition>().GetAllQueryable()
                 .Where(x => x.PositionCode == positionCode
-                    && x.RecruitEmployeeCode == recruitEmployeeCode
-                    && x.IsAppliedForJob == false).FirstOrDefault()
+                    && x.RecruitEmployeeCode == recruitEmployeeCode).FirstOrDefault()
                     ?? throw new CustomException(SharedKernel.Global.Resource.CommonRes.MsgNoData);
 
             return _mapper.Map<Entities.RecRecruitEmployeeUndeclaredPosition, RecruitEmployeeUndeclaredPositionDto>(entity);

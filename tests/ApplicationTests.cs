@@ -7,7 +7,6 @@ using Models.OnlineRecruitment;
 using Models.OnlineRecruitment.Resource;
 using SharedKernel.Global;
 using SharedKernel.Global.Entities;
-using SharedKernel.Global.Resource;
 
 namespace Tests;
 
@@ -44,7 +43,7 @@ public class ApplicationTests : TestBase
     }
 
     [Fact]
-    public void Apply_RefusedAtMaximum_CountingBothKindsOfApplicationsOfThatUserOnly()
+    public void Apply_RefusedAtMaximum_CountingBothKindsOfApplicationsOfThatUserOnly_EditStillAllowed()
     {
         Config(("ResMaximumNumberOfJobsAllowedToApplyFor", "2"));
         var employee = NewApplicant();
@@ -61,6 +60,10 @@ public class ApplicationTests : TestBase
         var error = Assert.Throws<CustomException>(() => Service<RecruitEmployeeUndeclaredPositionAppService>().Save(Position(employee, "B")));
 
         Assert.Equal(string.Format(RecruitmentRes.YouCannotApplyForMoreThanJobsMsg, 2), error.Message);
+        var applied = Db().RecruitEmployeeUndeclaredPositions.Single(p => p.RecruitEmployeeCode == employee.RecruitEmployeeCode);
+        var edit = Position(employee, "C");
+        edit.RecruitEmployeeUndeclaredPositionCode = applied.RecruitEmployeeUndeclaredPositionCode;
+        Assert.Equal(1, Service<RecruitEmployeeUndeclaredPositionAppService>().Save(edit));
     }
 
     [Fact]
@@ -71,7 +74,7 @@ public class ApplicationTests : TestBase
 
         var error = Assert.Throws<CustomException>(() => Service<RecruitEmployeeUndeclaredPositionAppService>().Delete("A", employee.RecruitEmployeeCode));
 
-        Assert.Equal(CommonRes.MsgNoData, error.Message);
+        Assert.Equal(RecruitmentRes.DeleteFailed, error.Message);
         Assert.Single(Db().RecruitEmployeeUndeclaredPositions, p => p.RecruitEmployeeCode == employee.RecruitEmployeeCode);
     }
 
