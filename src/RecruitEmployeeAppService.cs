@@ -25,13 +25,13 @@ namespace BLL.OnlineRecruitment.AppService
             _mapper = mapper;
         }
 
-        public RecruitEmployeeDto GetRecruitEmployeeByForeignerUser(int foreignerUseCode)
+        public RecruitEmployeeDto GetRecruitEmployeeByForeignerUser(int foreignerUserCode)
         {
             var employee = _unitOfWork.Repository<RecRecruitEmployee>()
                  .GetAllQueryable()
                  .Include(e => e.RecruitEmployeeFiles)
 
-                 .FirstOrDefault(p => p.ForeignerUserCode == foreignerUseCode) ?? throw new CustomException(CommonRes.MsgNoData);
+                 .FirstOrDefault(p => p.ForeignerUserCode == foreignerUserCode) ?? throw new CustomException(CommonRes.MsgNoData);
 
             var dto = _mapper.Map<RecruitEmployeeDto>(employee);
             dto.IdentityCardPath = dto.RecruitEmployeeFiles?
@@ -100,7 +100,7 @@ namespace BLL.OnlineRecruitment.AppService
         {
             var configParameters = new List<string>() { "IsIdentityNumberRequired", "ShowIdentityNumber", "IsGenderRequired", "ShowGender", "IsMaritalStatusRequired", "ShowMaritalStatus", "REDisplayMilitaryStatus", "Rec_DisplayBirthDate" };
 
-            var parameters = _unitOfWork.CommonRepository.GetConfigParameterByIdz(configParameters);
+            var parameters = _unitOfWork.CommonRepository.GetConfigParameterByIds(configParameters);
 
             var IsIdentityNumberRequired = ConfigParameters.GetBoolConfig(parameters, "IsIdentityNumberRequired");
             var ShowIdentityNumber = ConfigParameters.GetBoolConfig(parameters, "ShowIdentityNumber");
@@ -144,15 +144,15 @@ namespace BLL.OnlineRecruitment.AppService
 
         private void SaveIdentityCard(RecruitEmployeeDto model)
         {
-            var oldIdent_Card = _unitOfWork.Repository<RecruitEmployeeFile>().GetAllQueryable()
+            var oldIdentityCard = _unitOfWork.Repository<RecruitEmployeeFile>().GetAllQueryable()
                 .Where(f => f.FileTypeCode == 1).Where(f => f.RecruitEmployeeCode == model.RecruitEmployeeCode)
                 .FirstOrDefault();
-            if (oldIdent_Card != null)
+            if (oldIdentityCard != null)
             {
-                _unitOfWork.Repository<RecruitEmployeeFile>().Remove(oldIdent_Card);
+                _unitOfWork.Repository<RecruitEmployeeFile>().Remove(oldIdentityCard);
             }
-            var recrutiEemployeeIdentity_Card = new RecruitEmployeeFile { FileName = model.IdentityCardPath, RecruitEmployeeCode = model.RecruitEmployeeCode, FileTypeCode = 1 };
-            _unitOfWork.Repository<RecruitEmployeeFile>().Add(recrutiEemployeeIdentity_Card);
+            var identityCard = new RecruitEmployeeFile { FileName = model.IdentityCardPath, RecruitEmployeeCode = model.RecruitEmployeeCode, FileTypeCode = 1 };
+            _unitOfWork.Repository<RecruitEmployeeFile>().Add(identityCard);
         }
     }
 }

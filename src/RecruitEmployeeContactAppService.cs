@@ -56,7 +56,7 @@ public class RecruitEmployeeContactAppService : IAppService.IRecruitEmployeeCont
         _unitOfWork.LogData = LogData;
         var isDefaultDuplicated = IsDefaultDuplicated(entityModel);
         string msg = "";
-        bool isOkChange = false;
+        bool isDefaultChanged = false;
         var entity = _mapper.Map<RecRecruitEmployeeContact>(entityModel);
 
         if (isDefaultDuplicated && entityModel.IsDefault == true)
@@ -65,7 +65,7 @@ public class RecruitEmployeeContactAppService : IAppService.IRecruitEmployeeCont
             itemToChange.IsDefault = false;
             var entityToChange = _mapper.Map<RecRecruitEmployeeContact>(itemToChange);
             _unitOfWork.Repository<RecRecruitEmployeeContact>().Edit(entityToChange.RecruitEmployeeContactCode, entityToChange);
-            isOkChange = true;
+            isDefaultChanged = true;
 
         }
 
@@ -79,7 +79,7 @@ public class RecruitEmployeeContactAppService : IAppService.IRecruitEmployeeCont
         }
         _unitOfWork.Commit();
         entityModel.RecruitEmployeeContactCode = entity.RecruitEmployeeContactCode;
-        if (isOkChange)
+        if (isDefaultChanged)
         {
             msg = RecruitmentRes.SaveSuccessWithIsDefaultChange;
         }

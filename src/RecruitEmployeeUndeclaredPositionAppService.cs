@@ -58,7 +58,7 @@ namespace BLL.OnlineRecruitment.AppService
         {
             _unitOfWork.LogData = LogData;
 
-            var recruitUndeclaredPosition = GetAllRecruitEmployeeUndeclare(positionCode, recruitEmployeeCode);
+            var recruitUndeclaredPosition = GetRecruitEmployeeUndeclaredPosition(positionCode, recruitEmployeeCode);
 
             if (!recruitUndeclaredPosition.IsAppliedForJob)
             {
@@ -74,7 +74,7 @@ namespace BLL.OnlineRecruitment.AppService
             }
         }
 
-        private RecruitEmployeeUndeclaredPositionDto GetAllRecruitEmployeeUndeclare(string positionCode, int recruitEmployeeCode)
+        private RecruitEmployeeUndeclaredPositionDto GetRecruitEmployeeUndeclaredPosition(string positionCode, int recruitEmployeeCode)
         {
             var entity = _unitOfWork.Repository<Entities.RecRecruitEmployeeUndeclaredPosition>().GetAllQueryable()
                 .Where(x => x.PositionCode == positionCode

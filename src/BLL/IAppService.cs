@@ -9,7 +9,7 @@ public interface ICommonAppService
 
 public interface IRecruitEmployeeAppService
 {
-    RecruitEmployeeDto GetRecruitEmployeeByForeignerUser(int foreignerUseCode);
+    RecruitEmployeeDto GetRecruitEmployeeByForeignerUser(int foreignerUserCode);
     int SavePersonalData(RecruitEmployeeDto model);
 }
 

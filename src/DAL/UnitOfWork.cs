@@ -62,6 +62,6 @@ public class CommonRepository
     public string GetConfigParameter(string name) => _context.Set<ConfigParameter>()
         .Where(p => p.ConfigParameterId == name).Select(p => p.Value).FirstOrDefault();
 
-    public Dictionary<string, string> GetConfigParameterByIdz(List<string> names) => _context.Set<ConfigParameter>()
+    public Dictionary<string, string> GetConfigParameterByIds(List<string> names) => _context.Set<ConfigParameter>()
         .Where(p => names.Contains(p.ConfigParameterId)).ToDictionary(p => p.ConfigParameterId, p => p.Value);
 }
