@@ -27,7 +27,7 @@ public class RecruitEmployeeCertificateAppService : IAppService.IRecruitEmployee
 
     public List<RecruitEmployeeCertificateDto> GetAll(int employeeCode)
     {
-        var result = _unitOfWork.Repository<RecRecruitEmployeeCertificate>().GetAllQueryable()
+        return _unitOfWork.Repository<RecRecruitEmployeeCertificate>().GetAllQueryable()
             .Where(p => p.RecruitEmployeeCode == employeeCode)
             .Select(p => new RecruitEmployeeCertificateDto
             {
@@ -40,16 +40,13 @@ public class RecruitEmployeeCertificateAppService : IAppService.IRecruitEmployee
                 CertificateFilePath = p.CertificateFilePath
             })
             .ToList();
-
-        return result;
     }
 
     public RecruitEmployeeCertificateDto GetById(int id)
     {
-        var recruitReq = _unitOfWork.Repository<RecRecruitEmployeeCertificate>().GetById(id);
-        var mapped = _mapper.Map<RecRecruitEmployeeCertificate, RecruitEmployeeCertificateDto>(recruitReq);
+        var entity = _unitOfWork.Repository<RecRecruitEmployeeCertificate>().GetById(id);
 
-        return mapped;
+        return _mapper.Map<RecRecruitEmployeeCertificate, RecruitEmployeeCertificateDto>(entity);
     }
 
     public int Save(RecruitEmployeeCertificateDto model)

@@ -25,7 +25,7 @@ public class RecruitEmployeeContactAppService : IAppService.IRecruitEmployeeCont
 
     public List<RecruitEmployeeContactDto> GetAll(int employeeCode)
     {
-        var result = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetAllQueryable()
+        return _unitOfWork.Repository<RecRecruitEmployeeContact>().GetAllQueryable()
             .Where(p => p.RecruitEmployeeCode == employeeCode)
             .Select(p => new RecruitEmployeeContactDto
             {
@@ -39,16 +39,13 @@ public class RecruitEmployeeContactAppService : IAppService.IRecruitEmployeeCont
 
             })
             .ToList();
-
-        return result;
     }
 
     public RecruitEmployeeContactDto GetById(int id)
     {
-        var recruitContact = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetById(id);
-        var mapped = _mapper.Map<RecruitEmployeeContactDto>(recruitContact);
+        var entity = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetById(id);
 
-        return mapped;
+        return _mapper.Map<RecruitEmployeeContactDto>(entity);
     }
 
     public OperationResult Save(RecruitEmployeeContactDto entityModel)
@@ -93,10 +90,8 @@ public class RecruitEmployeeContactAppService : IAppService.IRecruitEmployeeCont
 
     private bool IsDefaultDuplicated(RecruitEmployeeContactDto entityModel)
     {
-        var entity = _unitOfWork.Repository<RecRecruitEmployeeContact>().GetAllQueryable()
+        return _unitOfWork.Repository<RecRecruitEmployeeContact>().GetAllQueryable()
             .Any(p => p.RecruitEmployeeCode == entityModel.RecruitEmployeeCode && p.IsDefault && p.RecruitEmployeeContactCode != entityModel.RecruitEmployeeContactCode);
-
-        return entity;
     }
 
     private RecruitEmployeeContactDto GetIsDefaultItem(int recruitEmployeeCode)

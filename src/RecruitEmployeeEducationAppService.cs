@@ -24,7 +24,7 @@ public class RecruitEmployeeEducationAppService : IAppService.IRecruitEmployeeEd
 
     public List<RecruitEmployeeEducationDto> GetAll(int employeeCode)
     {
-        var result = _unitOfWork.Repository<RecRecruitEmployeeEducation>().GetAllQueryable()
+        return _unitOfWork.Repository<RecRecruitEmployeeEducation>().GetAllQueryable()
             .Where(p => p.RecruitEmployeeCode == employeeCode)
             .Select(p => new RecruitEmployeeEducationDto
             {
@@ -43,16 +43,13 @@ public class RecruitEmployeeEducationAppService : IAppService.IRecruitEmployeeEd
                 CertificateFilePath = p.CertificateFilePath,
             })
             .ToList();
-
-        return result;
     }
 
     public RecruitEmployeeEducationDto GetById(int id)
     {
-        var recruitReq = _unitOfWork.Repository<RecRecruitEmployeeEducation>().GetById(id);
-        var mapped = _mapper.Map<RecruitEmployeeEducationDto>(recruitReq);
+        var entity = _unitOfWork.Repository<RecRecruitEmployeeEducation>().GetById(id);
 
-        return mapped;
+        return _mapper.Map<RecruitEmployeeEducationDto>(entity);
     }
 
     public int Save(RecruitEmployeeEducationDto model)
